@@ -8,14 +8,14 @@ public class ingameui : MonoBehaviour
     public Button tryagain;
     public Button backtomenu;
     public Text count;
-    // Start is called before the first frame update
-    void Start()
+    // Awake runs inside the SetActive(true) that first shows this screen, before movement
+    // resets the kills.
+    void Awake()
     {
         tryagain.onClick.AddListener(tryagainclicked);
         backtomenu.onClick.AddListener(backtomenuclicked);
      
-        // The high score is only ever raised. It is also written on quit, so a close from the
-        // game-over screen still keeps it.
+        // The high score is only ever raised, with the run's kills as the screen appears.
         if (PlayerPrefs.HasKey("highscore"))
         {
             if (PlayerPrefs.GetInt("highscore") < GameData.kills)

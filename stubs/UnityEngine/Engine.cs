@@ -54,7 +54,7 @@ namespace UnityEngine
         }
 
         static GameObject Root(GameObject o) => o.transform.parent == null ? o : Root(o.transform.parent.gameObject);
-        internal static IEnumerable<MonoBehaviour> Scripts() => objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList();
+        internal static IEnumerable<MonoBehaviour> Scripts() => Object.FindObjectsOfType<MonoBehaviour>();
         static bool Live(MonoBehaviour s) => s.gameObject.activeInHierarchy && objects.Contains(s.gameObject) && s.gameObject.components.Contains(s);
 
         public static void Frame(float seconds)
@@ -125,16 +125,16 @@ namespace UnityEngine
         // body, get the collision messages; two bodies that meet swap velocities.
         static void Physics()
         {
-            var live = objects.Where(o => o.activeInHierarchy).ToList();
-            foreach (var body in live.SelectMany(o => o.components.OfType<Rigidbody2D>()))
+            foreach (var body in Object.FindObjectsOfType<Rigidbody2D>())
                 body.transform.position += (Vector3)(body.velocity * fixedStep);
-            var boxes = live.SelectMany(o => o.components.OfType<BoxCollider2D>()).ToList();
+            var boxes = Object.FindObjectsOfType<BoxCollider2D>();
+            var bodies = boxes.Select(b => b.GetComponent<Rigidbody2D>()).ToArray();
             var now = new HashSet<(BoxCollider2D, BoxCollider2D)>();
-            for (int i = 0; i < boxes.Count; i++)
-                for (int j = i + 1; j < boxes.Count; j++)
+            for (int i = 0; i < boxes.Length; i++)
+                for (int j = i + 1; j < boxes.Length; j++)
                 {
                     BoxCollider2D a = boxes[i], b = boxes[j];
-                    Rigidbody2D ra = a.GetComponent<Rigidbody2D>(), rb = b.GetComponent<Rigidbody2D>();
+                    Rigidbody2D ra = bodies[i], rb = bodies[j];
                     Vector3 d = a.transform.position - b.transform.position;
                     if ((ra == null && rb == null) || Mathf.Abs(d.x) >= (a.size.x + b.size.x) / 2 || Mathf.Abs(d.y) >= (a.size.y + b.size.y) / 2) continue;
                     now.Add((a, b));

@@ -104,7 +104,7 @@ public static class Scenes
         zombie.AddComponent<enemy>().player = player.transform;
         var door = Box("spawner", "Untagged", 0, 5, 4, 1).AddComponent<spawner>();
         door.zombiePrefab = zombie;
-        door.killCountText = door.msg = kills;
+        door.killCountText = kills;
         door.spawnLocations = new List<Transform>();
         foreach (var (x, y) in new[] { (-15f, 0f), (15f, -5f), (15f, 0f), (15f, 5f) })
             door.spawnLocations.Add(Make("spawn point", null, x, y).transform);

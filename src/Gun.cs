@@ -83,7 +83,6 @@ public class Gun : MonoBehaviour
         // Destroy the bullet after its lifetime has elapsed
         Destroy(bullet, bulletLifetime);
  
-        anim.SetInteger("shouldshot", 0);
 
 
 
@@ -95,6 +94,8 @@ public class Gun : MonoBehaviour
     IEnumerator ResetShoot()
     {
         yield return new WaitForSeconds(shootDelay);
+        // The shooting state lasts until the gun can fire again, so the animator sees it.
+        anim.SetInteger("shouldshot", 0);
         canShoot = true;
     }
 }

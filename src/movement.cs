@@ -101,7 +101,8 @@ public class movement : MonoBehaviour
             }
         }
 
-        if (Input.GetKeyDown(KeyCode.Escape))
+        // Escape does not pause once the game-over screen shows, so time stays stopped behind it.
+        if (Input.GetKeyDown(KeyCode.Escape) && !gameovrscreen.activeSelf)
         {
             if (paused == true)
             {

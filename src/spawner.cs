@@ -117,7 +117,7 @@ public class spawner : MonoBehaviour
 
         yield return new WaitForSeconds(2f);
 
-        msg.text = string.Empty;
+        killCountText.text = string.Empty;
         
 
     }

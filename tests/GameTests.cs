@@ -250,8 +250,11 @@ public class GameTests
         Play("mouse 960 1080", "hold Mouse0", "wait 0.9", "release Mouse0");
         Assert.Equal(2, All("bullet").Count);
         Assert.All(All("bullet"), b => Assert.True(b.GetComponent<Rigidbody2D>().velocity.y > 9.9f));
+        // The animator is in the shooting state until the gun can fire again.
+        Assert.Equal(1, Find("gun").GetComponent<Animator>().GetInteger("shouldshot"));
         Play("wait 0.8");
         Assert.Empty(All("bullet"));
+        Assert.Equal(0, Find("gun").GetComponent<Animator>().GetInteger("shouldshot"));
         Play("mouse 0 540", "press Mouse0", "hold A", "wait 1.9");
         Assert.Single(All("bullet"));
         Play("wait 0.2");

@@ -1,4 +1,5 @@
 // Stands in for the Unity engine: the built-in components the scripts use.
+using System.Collections.Generic;
 using System.Linq;
 
 namespace UnityEngine
@@ -60,6 +61,8 @@ namespace UnityEngine
     // Animations are not drawn here.
     public class Animator : Component
     {
-        public void SetInteger(string name, int value) { }
+        readonly Dictionary<string, int> parameters = new Dictionary<string, int>();
+        public void SetInteger(string name, int value) { parameters[name] = value; }
+        public int GetInteger(string name) => parameters.TryGetValue(name, out int value) ? value : 0;
     }
 }

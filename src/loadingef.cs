@@ -13,7 +13,7 @@ public class loadingef : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        StartCoroutine(test());
+        StartCoroutine(cycledots());
         
         
 
@@ -25,7 +25,7 @@ public class loadingef : MonoBehaviour
     {
             
     }
-    IEnumerator test()
+    IEnumerator cycledots()
     {
         int i = 0;
         while (true)

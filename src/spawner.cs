@@ -12,7 +12,7 @@ public class spawner : MonoBehaviour
     public Text killCountText; // Reference to the UIText component for displaying kill count
 
     private int killCount; // Variable to track the number of zombies killed
-    private bool istyping = false, isinsie = false;
+    private bool istyping = false, isinside = false;
     private string endString = string.Empty;
     public  Text msg = null;
     private Coroutine spawnCoroutine;
@@ -39,7 +39,7 @@ public class spawner : MonoBehaviour
             {
                 StartCoroutine(end());
             }
-            if (isinsie)
+            if (isinside)
             {
                 // Set every frame while the player touches this object, replacing the typed
                 // message.
@@ -55,14 +55,14 @@ public class spawner : MonoBehaviour
     {
         if (col.collider.tag == "Player")
         {
-            isinsie = true;
+            isinside = true;
         }
     }
     private void OnCollisionExit2D(Collision2D col)
     {
         if (col.collider.tag == "Player")
         {
-            isinsie = false;
+            isinside = false;
         }
     }
     private void FixedUpdate()

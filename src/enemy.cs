@@ -15,11 +15,11 @@ public class enemy : MonoBehaviour
     bool isfading;
     Rigidbody2D rb;
 
-    BoxCollider2D c;
+    BoxCollider2D boxCollider;
     // Start is called before the first frame update
     void Start()
     {
-        c = GetComponent<BoxCollider2D>();
+        boxCollider = GetComponent<BoxCollider2D>();
         sr = GetComponent<SpriteRenderer>();
         rb = GetComponent<Rigidbody2D>();
     }
@@ -60,7 +60,7 @@ public class enemy : MonoBehaviour
     {
         // The collider goes first, so a fading enemy takes no more bullets and cannot end the run
         // by touching the player.
-        Destroy(this.c);
+        Destroy(this.boxCollider);
         // There are 256 alpha steps of at least 0.01 s each, so the fade lasts at least about 2.56
         // s.
         for (int i = 255; i >= 0; i--)

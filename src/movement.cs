@@ -50,8 +50,8 @@ public class movement : MonoBehaviour
             {
                 // Coins are a third of the run's kills, rounded up. For example, 7 kills give
                 // ceil(2.33) = 3 coins and 0 kills give 0.
-                int g = Mathf.CeilToInt(GameData.kills * 0.33333333f);
-                PlayerPrefs.SetInt("coins", PlayerPrefs.GetInt("coins", 0) + g);
+                int earnedCoins = Mathf.CeilToInt(GameData.kills * 0.33333333f);
+                PlayerPrefs.SetInt("coins", PlayerPrefs.GetInt("coins", 0) + earnedCoins);
                 // Time stops, which freezes physics and scaled waits. The buttons on the game-over
                 // screen restore it.
                 Time.timeScale = 0;

@@ -31,7 +31,7 @@ public class gunrot : MonoBehaviour
         if (!ispaused)
         {
             // Get the mouse position in world space
-            Vector3 playerPosition = gunTransform.transform.parent.position;
+            Vector3 playerPosition = gunTransform.parent.position;
             Vector3 mousePosition = Camera.main.ScreenToWorldPoint(Input.mousePosition);
 
 

@@ -48,7 +48,7 @@ public class mainmenu : MonoBehaviour
         if (upgradeui.activeSelf == false)
         {
             upgradeui.SetActive(true);
-            bestscore.text = (PlayerPrefs.GetInt("highscore", 0)).ToString();
+            bestscore.text = PlayerPrefs.GetInt("highscore", 0).ToString();
         }
     }
     void closeupgradesui()
